@@ -1,0 +1,252 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LiveCharts;
+using System.Timers;
+using System.Data;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using bigprogramme.Common;
+using bigprogramme.Model;
+
+namespace bigprogramme.Views
+{
+    /// <summary>
+    /// UCDynamicControl.xaml 的交互逻辑
+    /// </summary>
+    public partial class UCDynamicControl : UserControl
+    {
+        /// <summary>
+        /// Inputs are copied into dynamicControlModel only on Start, so edits made during a run are
+        /// ignored until the next Start.
+        /// </summary>
+        private delegate void DelegateEvent();
+        DynamicControlModel dynamicControlModel = new DynamicControlModel();
+        /// <summary>
+        /// A System.Timers.Timer raises Elapsed on a thread-pool thread, so every UI change below
+        /// goes through the Dispatcher.
+        /// </summary>
+        Timer dispatcherTimer = new Timer();
+        CarDataModel carDataModel = new CarDataModel();
+        public List<ChannelComboBoxModel> _boxModelist = new List<ChannelComboBoxModel>();
+
+        /// <summary>
+        /// tempvalue1 runs from valueA1 up to valueA2 and back. tempvalue2 moves by the same step
+        /// in the opposite direction.
+        /// </summary>
+        private double tempvalue1;
+        private double tempvalue2;
+        /// <summary>
+        /// Counts passes starting at 1, and resets only when all passes are done. Stop keeps the
+        /// count, so the next Start continues toward the same limit.
+        /// </summary>
+        private int _loopsCount = 1;
+        public UCDynamicControl()
+        {
+            InitializeComponent();
+            // Called directly, so the combo boxes list only the channels present in
+            // GlobalParameter when the control is built.
+            UCDynamicControl_Loaded(null, null);
+            InidynamicControlModel();
+            DataContext = carDataModel;
+            dispatcherTimer.Elapsed += DispatcherTimer_Elapsed;
+            CarSpeed.Maximum = Properties.Settings.Default.MaxATT;
+
+        }
+
+
+        private void UCDynamicControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            // Set before InidynamicControlModel parses it, so the default upper limit is MaxATT.
+            valueA2.Text = Properties.Settings.Default.MaxATT.ToString();
+            if (GlobalParameter.channelModelList != null && GlobalParameter.channelModelList.Count > 0)
+            {
+                foreach (var item in GlobalParameter.channelModelList)
+                {
+                    _boxModelist.Add(new ChannelComboBoxModel { Channel = item._channelName, ChannelStatus = true });
+                }
+            }
+            FefreshChannelComboBox();
+        }
+        private void InidynamicControlModel()
+        {
+            dynamicControlModel.comboBoxA1 = _comboBoxA1.Text;
+            dynamicControlModel.comboBoxA2 = _comboBoxA2.Text;
+            dynamicControlModel.Reverse = int.Parse(_Reverse.Text);
+            dynamicControlModel.Step = double.Parse(_Step.Text);
+            dynamicControlModel.valueA1 = double.Parse(valueA1.Text);
+            dynamicControlModel.valueA2 = double.Parse(valueA2.Text);
+            dynamicControlModel.Interval = int.Parse(_Interval.Text);
+            // For example, 0, Channel1, Channel2 and 30 give "0<<Channel1,Channel2>>30".
+            carDataModel.title = string.Format(
+           string.Format(
+               "{0}<<{1},{2}>>{3}\r\n",
+               dynamicControlModel.valueA1, dynamicControlModel.comboBoxA1, dynamicControlModel.comboBoxA2, dynamicControlModel.valueA2));
+        }
+
+        private void FefreshChannelComboBox()
+        {
+            _comboBoxA1.ItemsSource = _boxModelist.Where(a => a.ChannelStatus).ToList();
+            _comboBoxA2.ItemsSource = _boxModelist.Where(a => a.ChannelStatus).ToList();
+        }
+        public void linestart(List<ChannelModel> channels)
+        {
+            if (dynamicControlModel.comboBoxA1 != null)
+            {
+                foreach (var item in channels)
+                {
+                    if (item._channelName == dynamicControlModel.comboBoxA1)
+                    {
+                        Application.Current.Dispatcher.Invoke(() =>
+                        {
+                            channelA.Values.Add(item._channelATT);
+                            // The column series keeps only the newest value.
+                            if (channelA.Values.Count > 1)
+                            {
+                                channelA.Values.RemoveAt(0);
+                            }
+                            _channelA.Values.Add(item._channelATT);
+                            // Removing once the count reaches 40 caps the line series at 39
+                            // points.
+                            if (_channelA.Values.Count >= 40)
+                            {
+                                _channelA.Values.RemoveAt(0);
+                            }
+                        });
+                    }
+                    if (item._channelName == dynamicControlModel.comboBoxA2)
+                    {
+
+                        Application.Current.Dispatcher.Invoke(() =>
+                        {
+                            channelB.Values.Add(item._channelATT);
+
+                            if (channelB.Values.Count > 1)
+                            {
+                                channelB.Values.RemoveAt(0);
+                            }
+                            _channelB.Values.Add(item._channelATT);
+                            if (_channelB.Values.Count >= 40)
+                            {
+                                _channelB.Values.RemoveAt(0);
+                            }
+                        });
+                    }
+                }
+            }
+
+
+        }
+
+        private void DispatcherTimer_Elapsed(object sender, ElapsedEventArgs e)
+        {
+            // Runs while the count is at or below Reverse. For example, Reverse = 1 gives one full
+            // up-and-down pass, and the next tick stops the timer.
+            if ((_loopsCount) <= dynamicControlModel.Reverse)
+            {
+                if (carDataModel.Return)
+                {
+                    tempvalue1 += dynamicControlModel.Step;
+                    tempvalue2 -= dynamicControlModel.Step;
+                    // The value is not clamped. With valueA1 = 0, valueA2 = 10 and Step 3 it goes
+                    // 3, 6, 9, 12 and turns at 12.
+                    if (tempvalue1 >= dynamicControlModel.valueA2)
+                    {
+                        carDataModel.Return = false;
+                    }
+                    else
+                    {
+                        carDataModel.Return = true;
+                    }
+                }
+                else
+                {
+                    tempvalue1 -= dynamicControlModel.Step;
+                    tempvalue2 += dynamicControlModel.Step;
+                    if (tempvalue1 <= dynamicControlModel.valueA1)
+                    {
+                        carDataModel.Return = true;
+                        // A pass counts as complete only when the lower limit is reached on the
+                        // way down.
+                        _loopsCount++;
+                    }
+                    else
+                    {
+                        carDataModel.Return = false;
+                    }
+                }
+                Application.Current.Dispatcher.Invoke(() =>
+                {
+                    CarSpeed.Turn = carDataModel.Return;
+                    CarSpeed.Value = tempvalue1;
+                    CarSpeed.HjContent = string.Format(
+                        string.Format(
+                 "{0}<<{1},{2}>>{3}\r\n",
+                 tempvalue1, dynamicControlModel.comboBoxA1, dynamicControlModel.comboBoxA2, tempvalue2));
+                });
+                List<ChannelModel> channelList = new List<ChannelModel>();
+                // Takes the text after the first 'l' in the name as the channel number, so
+                // "Channel3" gives 3. A name without an 'l' throws.
+                int tem1 = int.Parse((dynamicControlModel.comboBoxA1.Split('l'))[1]);
+                int tem2 = int.Parse((dynamicControlModel.comboBoxA2.Split('l'))[1]);
+                channelList.Add(new ChannelModel
+                {
+                    _channelName = dynamicControlModel.comboBoxA1,
+                    _channelATT = tempvalue1,
+                    _channel = tem1
+                });
+                channelList.Add(new ChannelModel
+                {
+                    _channelName = dynamicControlModel.comboBoxA2,
+                    _channelATT = tempvalue2,
+                    _channel = tem2
+                });
+                MainWindow._dataServiceHelp.SendValue(channelList);
+                linestart(channelList);
+            }
+            else
+            {
+                dispatcherTimer.Stop();
+                Application.Current.Dispatcher.Invoke(() =>
+                {
+                    Btn_AN.Content = "Start";
+                });
+                _loopsCount = 1;
+            }
+        }
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (Btn_AN.Content.Equals("Start"))
+                {
+                    InidynamicControlModel();
+                    tempvalue1 = dynamicControlModel.valueA1;
+                    tempvalue2 = dynamicControlModel.valueA2;
+                    // Interval is in milliseconds.
+                    dispatcherTimer.Interval = dynamicControlModel.Interval;
+                    dispatcherTimer.Start();
+                    Btn_AN.Content = "stop";
+                }
+                else
+                {
+                    dispatcherTimer.Stop();
+                    Btn_AN.Content = "Start";
+                }
+            }
+
+
+            catch (Exception)
+            {
+
+            }
+        }
+
+        private void _comboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+
+
+        }
+    }
+}

@@ -1,0 +1,223 @@
+using bigprogramme.Model;
+using System;
+using System.Timers;
+
+namespace bigprogramme.Views
+{
+    public class ChannelComboBoxModel
+    {
+        /// <summary>
+        /// 通道名
+        /// </summary>
+        public string Channel { get; set; }
+        /// <summary>
+        /// 通道状态
+        /// </summary>
+        public bool ChannelStatus { get; set; }
+
+        public override string ToString()
+        {
+            // The combo box shows the channel name.
+            return Channel;
+        }
+    }
+    /// <summary>
+    /// UCSweep_TaskContent.xaml 的交互逻辑
+    /// </summary>
+    public partial class UCSweep_TaskContent : System.Windows.Controls.UserControl
+    {
+        public double ATTValue = 0;
+        /// <summary>
+        /// 步进设置的时间
+        /// </summary>
+        System.Timers.Timer dispatcherTimer = new System.Timers.Timer();
+        /// <summary>
+        /// 轮寻状态
+        /// </summary>
+        public bool Status = false;
+        /// <summary>
+        /// 索引
+        /// </summary>
+        private int index = 1;
+        /// <summary>
+        /// 轮寻开关
+        /// </summary>
+        private bool TURN = true;
+        /// <summary>
+        /// 轮寻的数据
+        /// </summary>
+        public SweepPanelModel sweepPanelModel;
+        /// <summary>
+        /// 单个通道的衰减值
+        /// </summary>
+        private double channelATT = 0;
+
+        public delegate void RemoveTaskEventHandler(UCSweep_TaskContent uCSweep_Task);
+
+        /// <summary>
+        /// The event is static, so every subscriber hears every removal. The argument says which
+        /// control is meant.
+        /// </summary>
+        public static event RemoveTaskEventHandler _RemoveTask;
+
+        public UCSweep_TaskContent(SweepPanelModel _sweepPanelModel)
+        {
+            InitializeComponent();
+            dispatcherTimer.Elapsed += DispatcherTimer_Tick;
+            sweepPanelModel = _sweepPanelModel;
+            DataContext = _sweepPanelModel;
+        }
+        /// <summary>
+        /// 设置执行事件
+        /// </summary>
+        private void DispatcherTimer_Tick(object sender, EventArgs e)
+        {
+            try
+            {
+                if (index <= sweepPanelModel.Loops)
+                {
+                    // The value is taken before channelATT moves, so the first tick gives 0. With
+                    // Step 0.5 and End 2, the up phase gives 0, 0.5, 1, 1.5, 2.
+                    double result = channelATT * sweepPanelModel.Step;
+                    ATTValue = result;
+                    if (TURN)
+                    {
+                        channelATT++;
+                        if (result >= sweepPanelModel.End)
+                        {
+                            TURN = false;
+                        }
+                    }
+                    else
+                    {
+                        channelATT--;
+                        // A loop counts only once the value is back to 0 or below. Because index
+                        // starts at 1, Loops loops run, and a Loops of 0 or less stops on the
+                        // first tick.
+                        if (result <= 0)
+                        {
+                            index++;
+                            TURN = true;
+                        }
+                    }
+                }
+                else
+                {
+                    // Resetting here makes the next Run start from 0 on loop 1.
+                    dispatcherTimer.Stop();
+                    ChangeButtonTag("Stop");
+                    index = 1;
+                    channelATT = 0;
+                    TURN = true;
+                    Status = false;
+                }
+            }
+            catch (Exception ex)
+            {
+                // This keeps a failed tick from escaping the timer thread. It is logged at Info
+                // level only.
+                HjUIElementControlsLibrary.Log4NetHelper.Logger.Info(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 三个事件函数
+        /// </summary>
+        public void _opBtn_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            try
+            {
+
+                string _name = (sender as System.Windows.Controls.Label).Content.ToString();
+                // The label's current text picks its next text, so this runs before the switch.
+                ChangeButtonTag(_name);
+                switch (_name)
+                {
+                    case "Run":
+                        Start_Click(null, null);
+                        Status = true;
+                        break;
+                    case "Pause":
+                        Pause_Clack(null, null);
+                        Status = false;
+                        break;
+                    case "Continue":
+                        Status = true;
+                        Continue_Clack(null, null);
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                HjUIElementControlsLibrary.Log4NetHelper.Logger.Info(ex.Message);
+            }
+        }
+        public void _reBtn_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            Status = false;
+            switch ((sender as System.Windows.Controls.Label).Content.ToString())
+            {
+                case "Remove":
+                    _RemoveTask?.Invoke(this);
+                    break;
+                case "Stop":
+                    dispatcherTimer.Stop();
+                    break;
+            }
+            ChangeButtonTag((sender as System.Windows.Controls.Label).Content.ToString());
+
+        }
+        /// <summary>
+        /// 开始计时
+        /// </summary>
+        public void Start_Click(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            // The interval is read again on each Run, in milliseconds. It must be above zero, or
+            // Timer throws, and the caller's catch logs it.
+            dispatcherTimer.Interval = sweepPanelModel.Interval;
+            dispatcherTimer.Start();
+        }
+        /// <summary>
+        /// 暂停计时
+        /// </summary>
+        public void Pause_Clack(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            dispatcherTimer.Stop();
+        }
+        /// <summary>
+        /// 继续计时
+        /// </summary>
+        public void Continue_Clack(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            // Continue keeps the interval set by the last Run.
+            dispatcherTimer.Start();
+        }
+        /// <summary>
+        /// 改变对应按钮的标识TAG
+        /// </summary>
+        private void ChangeButtonTag(string _nane)
+        {
+            // Elapsed runs on a thread-pool thread, so label changes go through the Dispatcher.
+            Dispatcher.Invoke(() =>
+            {
+                switch (_nane)
+                {
+                    case "Run":
+                        _opBtn.Content = "Pause";
+                        _reBtn.Content = "Stop";
+                        break;
+                    case "Pause":
+                        _opBtn.Content = "Continue";
+                        break;
+                    case "Continue":
+                        _opBtn.Content = "Pause";
+                        break;
+                    case "Stop":
+                        _opBtn.Content = "Run";
+                        _reBtn.Content = "Remove";
+                        break;
+                }
+            });
+        }
+    }
+}
