@@ -16,7 +16,7 @@ namespace bigprogramme.Common
     {
         private static FtpHelper _ftpHelper = null;
         private static bool ATT_MODEL = false;/*判断模块是否是ATT模块*/
-        private static char[] split_sp = new char[] { ' ', ';', ':', '\t', ',' };
+        public static char[] split_sp = new char[] { ' ', ';', ':', '\t', ',' };
 
         /// <summary>
         /// Type 1 queries the device over TCP, type 2 loads single-channel defaults, and type 3 or
@@ -157,18 +157,23 @@ namespace bigprogramme.Common
                 string _cmddata = TimeOutSocket.receive();
                 if (!string.IsNullOrWhiteSpace(_cmddata))
                 {
-                    string[] textLine = _cmddata.Split(split_sp, StringSplitOptions.RemoveEmptyEntries);
-                    List<ChannelModel> _list = new List<ChannelModel>() { };
-                    // The reply is read in triples: the second token is the channel number, the
-                    // third its attenuation in steps; leftover tokens short of a full triple are
-                    // ignored.
-                    for (int i = 0; i < textLine.Length / 3; i++)
-                    {
-                        _list.Add(new ChannelModel() { _channel = int.Parse(textLine[i * 3 + 1]), _channelName = "Channel" + int.Parse(textLine[i * 3 + 1]).ToString(), _stepvalue = Properties.Settings.Default.MinStep, _channelATT = int.Parse(textLine[i * 3 + 2]) * Properties.Settings.Default.MinStep });
-                    }
-                    GlobalParameter.channelModelList = _list;
+                    GlobalParameter.channelModelList = ReadChannelList(_cmddata);
                 }
             }
+        }
+        /*解析ATT回复，DataServiceHelp 共用*/
+        public static List<ChannelModel> ReadChannelList(string _cmddata)
+        {
+            string[] textLine = _cmddata.Split(split_sp, StringSplitOptions.RemoveEmptyEntries);
+            List<ChannelModel> _list = new List<ChannelModel>() { };
+            // The reply is read in triples: the second token is the channel number, the
+            // third its attenuation in steps; leftover tokens short of a full triple are
+            // ignored.
+            for (int i = 0; i < textLine.Length / 3; i++)
+            {
+                _list.Add(new ChannelModel() { _channel = int.Parse(textLine[i * 3 + 1]), _channelName = "Channel" + int.Parse(textLine[i * 3 + 1]).ToString(), _stepvalue = Properties.Settings.Default.MinStep, _channelATT = int.Parse(textLine[i * 3 + 2]) * Properties.Settings.Default.MinStep });
+            }
+            return _list;
         }
         private static void GetInfoFromCOM()
         {

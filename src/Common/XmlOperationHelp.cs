@@ -11,7 +11,7 @@ namespace bigprogramme.Common
         /// The path follows the current working directory, which can differ from the executable's
         /// folder.
         /// </summary>
-        static string xmlPath = Directory.GetCurrentDirectory() + "//localdata.Xml";
+        public static string xmlPath = Directory.GetCurrentDirectory() + "//localdata.Xml";
 
         /// <summary>
         /// ///////如果此Xml文件没有创建，则创建此Xml文件内容，//////

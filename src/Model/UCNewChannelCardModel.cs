@@ -1,0 +1,43 @@
+namespace bigprogramme.Model
+{
+    /// <summary>
+    /// 通道卡片：通道名、步进、最大值、当前值，foreground 为查找到的通道
+    /// </summary>
+    public class UCNewChannelCardModel : NotificationObject
+    {
+        private string _showWatermarkText;
+        public string ShowWatermarkText
+        {
+            get { return _showWatermarkText; }
+            set { _showWatermarkText = value; NotifyPropertyChanged("ShowWatermarkText"); }
+        }
+
+        private double _step;
+        public double Step
+        {
+            get { return _step; }
+            set { _step = value; NotifyPropertyChanged("Step"); }
+        }
+
+        private double _barmaximun;
+        public double Barmaximun
+        {
+            get { return _barmaximun; }
+            set { _barmaximun = value; NotifyPropertyChanged("Barmaximun"); }
+        }
+
+        private double _number;
+        public double Number
+        {
+            get { return _number; }
+            set { _number = value; NotifyPropertyChanged("Number"); }
+        }
+
+        private bool _foreground;
+        public bool foreground
+        {
+            get { return _foreground; }
+            set { _foreground = value; NotifyPropertyChanged("foreground"); }
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System.Reflection;
+using System.Windows;
+
+namespace bigprogramme.Views
+{
+    /// <summary>
+    /// 关于：程序名和版本
+    /// </summary>
+    public partial class AbuotWindow : Window
+    {
+        public AbuotWindow()
+        {
+            InitializeComponent();
+            AssemblyName assemblyName = Assembly.GetExecutingAssembly().GetName();
+            ProductName.Content = assemblyName.Name;
+            ProductVersion.Content = "Version " + assemblyName.Version;
+        }
+
+        private void Close_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
+    }
+}
