@@ -17,7 +17,7 @@ namespace bigprogramme.Views
         /// Static, so every instance of this view shares one model, and the values read from the
         /// device outlive the control.
         /// </summary>
-        public static IPConfigureModel iPConfigureModel = new IPConfigureModel();
+        public static IPConfigureModel iPConfigureModel = GlobalParameter.iPConfigureModel;
 
         /// <summary>
         /// Sent as-is to ask the device for its network settings. Only the send status is checked
