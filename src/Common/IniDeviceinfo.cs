@@ -27,6 +27,7 @@ namespace bigprogramme.Common
             switch (_type)
             {
                 case 1: GetCmdData();
+                    GetChannelList();
                     break;
                 case 2:
                 {
@@ -134,7 +135,7 @@ namespace bigprogramme.Common
                         GlobalParameter.ChannelCount = channel;
                         List<ChannelModel> _dataList = new List<ChannelModel>() { };
                         // Channels are numbered from 1, and each starts at the maximum
-                        // attenuation.
+                        // attenuation until GetChannelList reads the device's values.
                         for (int i = 1; i <= channel; i++)
                         {
                             _dataList.Add(new ChannelModel() { _channel = i, _channelName = "Channel" + i.ToString(), _stepvalue = Properties.Settings.Default.MinStep, _channelATT = maxATT * Properties.Settings.Default.MinStep });

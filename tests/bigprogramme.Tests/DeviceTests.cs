@@ -77,6 +77,19 @@ namespace bigprogramme.Tests
         }
 
         [Fact]
+        public void ReconnectAndLoadReadsTheValuesSet()
+        {
+            Assert.True(dataServiceHelp.SendValue(new ChannelModel() { _channel = 3, _channelATT = 7.5 }).Status);
+            TimeOutSocket.Close();
+
+            Assert.True(DataServiceHelp._timeOutSocket.Connect("127.0.0.1", device.Port, 3000));
+            IniDeviceinfo.LoadingInformation(1);
+
+            Assert.Equal(7.5, Attenuation(GlobalParameter.channelModelList, "Channel3"));
+            Assert.Equal(90, Attenuation(GlobalParameter.channelModelList, "Channel1"));
+        }
+
+        [Fact]
         public void SaveDefaultsIsTakenAndUnknownCommandIsNot()
         {
             Assert.True(dataServiceHelp.SendValue("ASAV").Status);
