@@ -138,12 +138,15 @@ namespace bigprogramme.Views
                             // The rest of the line, leading space included, goes out as one
                             // command. "att: 1 10.5" becomes "ATT 1 10.5".
                             string num = "ATT" + keyvalue[1];
-                            MainWindow._dataServiceHelp.SendValue(num);
-                            // The confirmation appears once per matching line.
-                            this.Dispatcher.Invoke(new Action(() =>
+                            // The confirmation appears once per matching line that the device
+                            // took.
+                            if (MainWindow._dataServiceHelp.SendValue(num).Status)
                             {
-                                MessageShowSys.MBShow(true, "setup complete", "Message");
-                            }));
+                                this.Dispatcher.Invoke(new Action(() =>
+                                {
+                                    MessageShowSys.MBShow(true, "setup complete", "Message");
+                                }));
+                            }
                         }
                     }
                 }
@@ -401,10 +404,9 @@ namespace bigprogramme.Views
                         // back here.
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
-                            // A tile is found by its Tag equalling the channel name. If none
-                            // matches, [0] throws, the catch logs it, and the rest of this batch
-                            // is skipped.
-                            UCCurrentAttenuation Ucelement = CurrentAttenuationList.Where(a => a.Tag.Equals(item._channelName)).ToList()[0];
+                            // A tile is found by its Tag equalling the channel name. A channel
+                            // with no tile is skipped, and the rest of this batch still updates.
+                            UCCurrentAttenuation Ucelement = CurrentAttenuationList.Where(a => a.Tag.Equals(item._channelName)).FirstOrDefault();
                             if (Ucelement != null)
                             {
                                 CurrentAttenuationModel _currentAttenuationModel = Ucelement.DataContext as CurrentAttenuationModel;

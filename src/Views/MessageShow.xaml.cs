@@ -13,8 +13,8 @@ namespace bigprogramme.Views
     public partial class MessageShow : Window
     {
         /// <summary>
-        /// This is static and shared by every dialog. It keeps the last Yes/No until another button
-        /// click overwrites it, and is None before any.
+        /// This is static and shared by every dialog. MessageBoxShow sets it to None before each
+        /// dialog, so closing without a Yes/No button gives None.
         /// </summary>
         public static MessageBoxResult MessageBoxResult;
         public MessageShow(string Mes)
@@ -51,10 +51,11 @@ namespace bigprogramme.Views
         }
 
         /// <summary>
-        /// This blocks until the dialog closes, then returns the shared static result.
+        /// This blocks until the dialog closes, then returns this dialog's result.
         /// </summary>
         public static MessageBoxResult MessageBoxShow(string str)
         {
+            MessageBoxResult = MessageBoxResult.None;
             MessageShow sms = new MessageShow(str);
             sms.ShowDialog();
             return MessageBoxResult;

@@ -36,7 +36,7 @@ namespace bigprogramme.Views
             _header = name;
             DataContext = this;
             // Called directly so cards or checkboxes exist as soon as the tab is constructed.
-            // Every call also adds another subscription to refreshEvent.
+            // It also subscribes the tab to refreshEvent.
             UCChannelTabItem_Loaded(null, null);
         }
 
@@ -73,7 +73,7 @@ namespace bigprogramme.Views
                     StackPaCheckboxList.Children.Add(checkBox);
                 }
             }
-            // The static event keeps a reference to this tab, so it keeps receiving refreshes.
+            // The static event keeps a reference to this tab until UCcontrolpanel deletes the tab.
             DataServiceHelp.refreshEvent += new DataServiceHelp.RefreshEventHandler(RefreshCard);
         }
 
@@ -163,12 +163,11 @@ namespace bigprogramme.Views
         //查找子通道
         private void FindChild_Click(object sender, RoutedEventArgs e)
         {
-            // Only digits are accepted, and empty text is rejected. int.Parse drops leading zeros,
-            // so "007" searches for "Channel7". A number beyond the int range makes int.Parse
-            // throw.
-            if (Regex.IsMatch(ChannelNo.Text, "^[0-9]*$") && !String.IsNullOrEmpty(ChannelNo.Text))
+            // Only digits are accepted, and empty text is rejected. int.TryParse drops leading
+            // zeros, so "007" searches for "Channel7". A number beyond the int range finds nothing.
+            if (Regex.IsMatch(ChannelNo.Text, "^[0-9]*$") && !String.IsNullOrEmpty(ChannelNo.Text) && int.TryParse(ChannelNo.Text, out int number))
             {
-                string channel = "Channel" + int.Parse(ChannelNo.Text).ToString();
+                string channel = "Channel" + number.ToString();
                 foreach (UIElement UicmCard in ChannelCardWrapPan.Children)
                 {
                     if (UicmCard is UCNewChannelCard)

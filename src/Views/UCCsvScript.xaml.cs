@@ -44,7 +44,11 @@ namespace bigprogramme.Views
                 if (ofd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     // A fresh table on every load, so a new file replaces the earlier script
-                    // instead of adding to it.
+                    // instead of adding to it. A script still playing is stopped first.
+                    if (start.Content.Equals("Stop CSV"))
+                    {
+                        StartCsv_Click(null, null);
+                    }
                     dataTable = new DataTable();
                     if (!OpenCSVFile(ref dataTable, ofd.FileName))
                     {
@@ -68,6 +72,7 @@ namespace bigprogramme.Views
         /// </summary>
         public bool OpenCSVFile(ref DataTable mycsvdt, string filepath)
         {
+            System.IO.StreamReader mysr1 = null;
             try
             {
 
@@ -75,7 +80,7 @@ namespace bigprogramme.Views
                 bool blnFlag = true;
 
                 // On .NET Framework, Encoding.Default is the system ANSI code page.
-                System.IO.StreamReader mysr1 = new System.IO.StreamReader(filepath, Encoding.Default);
+                mysr1 = new System.IO.StreamReader(filepath, Encoding.Default);
                 DataColumn mydcsum1;
                 DataRow mydr;
                 String strline;
@@ -111,6 +116,10 @@ namespace bigprogramme.Views
             {
                 return false;
             }
+            finally
+            {
+                mysr1?.Close();
+            }
         }
         private void StartCsv_Click(object sender, RoutedEventArgs e)
         {
@@ -134,8 +143,8 @@ namespace bigprogramme.Views
                 {
 
                     DataGridC.SelectedIndex = 1;
-                    start.Content = "Stop CSV";
                     int _loopsCount = int.Parse(_loops.NumberValue.Text);
+                    start.Content = "Stop CSV";
                     List<Model.ChannelModel> channelList = new List<Model.ChannelModel>();
                     try
                     {
@@ -154,7 +163,7 @@ namespace bigprogramme.Views
                                         Model.ChannelModel channel = new Model.ChannelModel
                                         {
                                             _channel = int.Parse(dataTable.Rows[0][x].ToString()),
-                                            _channelATT = int.Parse(dataTable.Rows[i][x].ToString())
+                                            _channelATT = double.Parse(dataTable.Rows[i][x].ToString())
                                         };
                                         channelList.Add(channel);
                                     }
@@ -173,6 +182,8 @@ namespace bigprogramme.Views
                                     i++;
                                 }
                             }
+                            // Every loop played: the button offers Start again.
+                            Dispatcher.Invoke(() => { start.Content = "Start CSV"; });
                         }
                         );
 

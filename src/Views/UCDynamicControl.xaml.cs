@@ -38,8 +38,8 @@ namespace bigprogramme.Views
         private double tempvalue1;
         private double tempvalue2;
         /// <summary>
-        /// Counts passes starting at 1, and resets only when all passes are done. Stop keeps the
-        /// count, so the next Start continues toward the same limit.
+        /// Counts passes starting at 1. It resets when all passes are done and on Start, so each
+        /// Start runs every pass.
         /// </summary>
         private int _loopsCount = 1;
         public UCDynamicControl()
@@ -89,6 +89,9 @@ namespace bigprogramme.Views
         {
             _comboBoxA1.ItemsSource = _boxModelist.Where(a => a.ChannelStatus).ToList();
             _comboBoxA2.ItemsSource = _boxModelist.Where(a => a.ChannelStatus).ToList();
+            // The first two channels are preselected, so Start always has channels to send.
+            _comboBoxA1.SelectedIndex = 0;
+            _comboBoxA2.SelectedIndex = 1;
         }
         public void linestart(List<ChannelModel> channels)
         {
@@ -224,6 +227,9 @@ namespace bigprogramme.Views
                     InidynamicControlModel();
                     tempvalue1 = dynamicControlModel.valueA1;
                     tempvalue2 = dynamicControlModel.valueA2;
+                    // Each Start rises first from the lower limit.
+                    carDataModel.Return = true;
+                    _loopsCount = 1;
                     // Interval is in milliseconds.
                     dispatcherTimer.Interval = dynamicControlModel.Interval;
                     dispatcherTimer.Start();
@@ -237,9 +243,9 @@ namespace bigprogramme.Views
             }
 
 
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                MessageShowSys.MBShow(true, ex.Message, "Message");
             }
         }
 

@@ -48,11 +48,11 @@ namespace bigprogramme.Views
             _version.Content = GlobalParameter.WindowsVersion;
         }
 
-        private void _Read_Click(object sender, RoutedEventArgs e)
+        private async void _Read_Click(object sender, RoutedEventArgs e)
         {
             // The send runs on a pool thread, so a failure message is raised from there and not
-            // from this handler.
-            Task.Run(() => { SendValue_Click();});
+            // from this handler. The boxes are filled once the device has answered.
+            await Task.Run(() => { SendValue_Click();});
             MAC.Text = iPConfigureModel.mac;
             IP.Text = iPConfigureModel.ip;
             NETMASK.Text = iPConfigureModel.netmask;

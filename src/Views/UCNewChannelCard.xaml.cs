@@ -75,11 +75,11 @@ namespace bigprogramme.Views
                     // The channel number is the segment after the first 'l' of the name, e.g.
                     // "channel 3" splits to " 3", which int.Parse reads as 3. A wheel notch is
                     // 120, so each notch moves the value by one, and smaller deltas divide to
-                    // zero.
+                    // zero. The value is held within 0 and Barmaximun.
                     ChannelModel _channel = new ChannelModel()
                     {
                         _channel = int.Parse(uCNewChannelCardModel.ShowWatermarkText.Split('l')[1].ToString()),
-                        _channelATT = (Convert.ToInt16(uCNewChannelCardModel.Number) + e.Delta / 120)
+                        _channelATT = Math.Max(0, Math.Min(uCNewChannelCardModel.Barmaximun, Convert.ToInt16(uCNewChannelCardModel.Number) + e.Delta / 120))
                     };
                     MainWindow._dataServiceHelp.SendValue(_channel);
                 }

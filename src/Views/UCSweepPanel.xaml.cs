@@ -84,8 +84,9 @@ namespace bigprogramme.Views
 
                 });             
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Log4NetHelper.Logger.Info(ex.ToString());
             }
 
 
@@ -219,6 +220,9 @@ namespace bigprogramme.Views
         private void ClearAll_Click(object sender, RoutedEventArgs e)
         {
             WrapP.Children.Clear();
+            // Every channel is free again once its task is gone.
+            _channelComboBox.ForEach(a => a.ChannelStatus = true);
+            FefreshChannelComboBox();
         }
     }
 }

@@ -76,9 +76,10 @@ namespace bigprogramme.Views
             {
                 if (index <= sweepPanelModel.Loops)
                 {
-                    // The value is taken before channelATT moves, so the first tick gives 0. With
-                    // Step 0.5 and End 2, the up phase gives 0, 0.5, 1, 1.5, 2.
-                    double result = channelATT * sweepPanelModel.Step;
+                    // The value is taken before channelATT moves, so the first tick gives Start.
+                    // With Start 0, Step 0.5 and End 2, a loop gives 0, 0.5, 1, 1.5, 2, 1.5, 1,
+                    // 0.5, 0.
+                    double result = sweepPanelModel.Start + channelATT * sweepPanelModel.Step;
                     ATTValue = result;
                     if (TURN)
                     {
@@ -86,24 +87,26 @@ namespace bigprogramme.Views
                         if (result >= sweepPanelModel.End)
                         {
                             TURN = false;
+                            channelATT -= 2;
                         }
                     }
                     else
                     {
                         channelATT--;
-                        // A loop counts only once the value is back to 0 or below. Because index
-                        // starts at 1, Loops loops run, and a Loops of 0 or less stops on the
+                        // A loop counts only once the value is back to Start or below. Because
+                        // index starts at 1, Loops loops run, and a Loops of 0 or less stops on the
                         // first tick.
-                        if (result <= 0)
+                        if (result <= sweepPanelModel.Start)
                         {
                             index++;
                             TURN = true;
+                            channelATT += 2;
                         }
                     }
                 }
                 else
                 {
-                    // Resetting here makes the next Run start from 0 on loop 1.
+                    // Resetting here and on Stop makes the next Run start from Start on loop 1.
                     dispatcherTimer.Stop();
                     ChangeButtonTag("Stop");
                     index = 1;
@@ -129,8 +132,8 @@ namespace bigprogramme.Views
             {
 
                 string _name = (sender as System.Windows.Controls.Label).Content.ToString();
-                // The label's current text picks its next text, so this runs before the switch.
-                ChangeButtonTag(_name);
+                // The label's current text picks its next text. It changes after the switch, so a
+                // Run that throws leaves the labels as they were.
                 switch (_name)
                 {
                     case "Run":
@@ -146,6 +149,7 @@ namespace bigprogramme.Views
                         Continue_Clack(null, null);
                         break;
                 }
+                ChangeButtonTag(_name);
             }
             catch (Exception ex)
             {
@@ -162,6 +166,9 @@ namespace bigprogramme.Views
                     break;
                 case "Stop":
                     dispatcherTimer.Stop();
+                    index = 1;
+                    channelATT = 0;
+                    TURN = true;
                     break;
             }
             ChangeButtonTag((sender as System.Windows.Controls.Label).Content.ToString());

@@ -113,6 +113,8 @@ namespace bigprogramme.Views
             if ((Tab.SelectedItem as TabItem).Header.ToString() != "AllChannels")
             {
                 // The tab and the list entry are removed at the same index to keep them aligned.
+                // The tab stops listening for refreshes, so it can be freed.
+                DataService.DataServiceHelp.refreshEvent -= ((Tab.SelectedItem as TabItem).Content as UCChannelTabItem).RefreshCard;
                 Tab.Items.RemoveAt(index);
                 GroupListbox.Items.RemoveAt(index);
                 Tab.SelectedIndex = index;
@@ -154,9 +156,12 @@ namespace bigprogramme.Views
         /// <param name="e"></param>
         private void _SendAll_Click(object sender, RoutedEventArgs e)
         {
-            // An empty step string sends the entered value as an absolute value. Non-numeric text
-            // makes double.Parse throw.
-            SendAllValue_Click(double.Parse(_NumericAdjustTextBox.NumberValue.Text.ToString()), "");
+            // An empty step string sends the entered value as an absolute value. Non-numeric or
+            // empty text sends nothing.
+            if (double.TryParse(_NumericAdjustTextBox.NumberValue.Text, out double value))
+            {
+                SendAllValue_Click(value, "");
+            }
         }
         /// <summary>
         /// 发送通道值自定义方法
@@ -242,7 +247,10 @@ namespace bigprogramme.Views
         //步进设置通道值
         private void StepSendValue_Click(object sender, RoutedEventArgs e)
         {
-            SendAllValue_Click(double.Parse(SetValue.NumberValue.Text.ToString()), (sender as Button).Name.ToString());
+            if (double.TryParse(SetValue.NumberValue.Text, out double value))
+            {
+                SendAllValue_Click(value, (sender as Button).Name.ToString());
+            }
         }
         //保存默认通道值
         private void SendDefaultAtt_Click(object sender, RoutedEventArgs e)
