@@ -90,7 +90,8 @@ namespace bigprogramme.Common
                                 if (s_item[i].Contains("max_set_val") && ATT_MODEL)
                                 {
                                     int multiple = int.Parse(s_item[i].Split(split_name, StringSplitOptions.RemoveEmptyEntries)[1]);
-                                    Properties.Settings.Default.MaxATT = Properties.Settings.Default.MinStep;
+                                    // The maximum is in steps, as in GetCmdData.
+                                    Properties.Settings.Default.MaxATT = multiple * Properties.Settings.Default.MinStep;
                                     Properties.Settings.Default.Save();
 
                                 }
@@ -107,7 +108,8 @@ namespace bigprogramme.Common
             catch
             {
             }
-            return true;
+            // Not connected, no VERSION or a failure: nothing was loaded.
+            return false;
         }
         private static void GetCmdData()
         {

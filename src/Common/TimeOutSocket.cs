@@ -29,8 +29,8 @@ namespace bigprogramme.Common
         }
 
         /// <summary>
-        /// Waits up to timeoutMSec for the connect callback; on timeout the client is closed and
-        /// false returned, and on success the local address goes to GlobalParameter.PCIP.
+        /// Waits up to timeoutMSec for the connect callback; on timeout or failure the client is
+        /// closed and false returned, and on success the local address goes to GlobalParameter.PCIP.
         /// </summary>
         public bool Connect(string ip, int port, int timeoutMSec)
         {
@@ -52,7 +52,10 @@ namespace bigprogramme.Common
                     return true;
                 }
                 else
+                {
+                    tcpclient.Close();
                     return false;
+                }
             }
             else
             {
@@ -62,11 +65,17 @@ namespace bigprogramme.Common
         }
 
         /// <summary>
-        /// Runs when BeginConnect completes or fails; the finally always signals the waiting
-        /// Connect, even after an exception.
+        /// Runs when BeginConnect completes or fails; for the present client the finally always
+        /// signals the waiting Connect, even after an exception.
         /// </summary>
         private static void CallBackMethod(IAsyncResult asyncresult)
         {
+            // A late callback of an attempt that timed out belongs to a client already replaced,
+            // and must not signal the attempt that is waiting now.
+            if (asyncresult.AsyncState != TimeOutSocket.tcpclient)
+            {
+                return;
+            }
             try
             {
                 IsConnectionSuccessful = false;

@@ -124,7 +124,10 @@ namespace bigprogramme.Common
             xmlDocument.XmlResolver = null;
             xmlDocument.Load(xmlPath);//加载XMl文档
             XmlNode node = xmlDocument.SelectSingleNode("/HJData/Customers");
-            xmlDocument.DocumentElement.RemoveChild(node);
+            if (node != null)
+            {
+                xmlDocument.DocumentElement.RemoveChild(node);
+            }
             xmlDocument.Save(xmlPath);
         }
     }
