@@ -19,11 +19,11 @@ namespace bigprogramme.Model
             set { _step = value; NotifyPropertyChanged("Step"); }
         }
 
-        private double _barmaximun;
-        public double Barmaximun
+        private double _barMaximum;
+        public double BarMaximum
         {
-            get { return _barmaximun; }
-            set { _barmaximun = value; NotifyPropertyChanged("Barmaximun"); }
+            get { return _barMaximum; }
+            set { _barMaximum = value; NotifyPropertyChanged("BarMaximum"); }
         }
 
         private double _number;

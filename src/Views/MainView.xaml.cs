@@ -206,7 +206,7 @@ namespace bigprogramme.Views
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void SwitchBotn_Click(object sender, RoutedEventArgs e)
+        private void SwitchButton_Click(object sender, RoutedEventArgs e)
         {
             // The first pass finds the highlighted button and works out the next index. It wraps 5
             // to 0 going down and 0 to 5 going up. The break then restarts the scan from the top,
@@ -460,8 +460,8 @@ namespace bigprogramme.Views
 
         private void About_click(object sender, RoutedEventArgs e)
         {
-            AbuotWindow _Abuot=new AbuotWindow();
-            _Abuot.ShowDialog();
+            AboutWindow aboutWindow = new AboutWindow();
+            aboutWindow.ShowDialog();
         }
 
         private void tool_click(object sender, RoutedEventArgs e)

@@ -172,7 +172,7 @@ namespace bigprogramme.Views
                 {
                     if (UicmCard is UCNewChannelCard)
                     {
-                        if ((UicmCard as UCNewChannelCard).HeardName.Content.ToString().Equals(channel))
+                        if ((UicmCard as UCNewChannelCard).HeaderName.Content.ToString().Equals(channel))
                         {
                             // The position relative to the viewer plus the current offset gives
                             // the card's offset within the content, so scrolling to p.Y brings the

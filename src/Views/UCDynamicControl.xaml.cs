@@ -29,7 +29,7 @@ namespace bigprogramme.Views
         /// </summary>
         Timer dispatcherTimer = new Timer();
         CarDataModel carDataModel = new CarDataModel();
-        public List<ChannelComboBoxModel> _boxModelist = new List<ChannelComboBoxModel>();
+        public List<ChannelComboBoxModel> _boxModelList = new List<ChannelComboBoxModel>();
 
         /// <summary>
         /// tempvalue1 runs from valueA1 up to valueA2 and back. tempvalue2 moves by the same step
@@ -48,7 +48,7 @@ namespace bigprogramme.Views
             // Called directly, so the combo boxes list only the channels present in
             // GlobalParameter when the control is built.
             UCDynamicControl_Loaded(null, null);
-            InidynamicControlModel();
+            InitDynamicControlModel();
             DataContext = carDataModel;
             dispatcherTimer.Elapsed += DispatcherTimer_Elapsed;
             CarSpeed.Maximum = Properties.Settings.Default.MaxATT;
@@ -58,18 +58,18 @@ namespace bigprogramme.Views
 
         private void UCDynamicControl_Loaded(object sender, RoutedEventArgs e)
         {
-            // Set before InidynamicControlModel parses it, so the default upper limit is MaxATT.
+            // Set before InitDynamicControlModel parses it, so the default upper limit is MaxATT.
             valueA2.Text = Properties.Settings.Default.MaxATT.ToString();
             if (GlobalParameter.channelModelList != null && GlobalParameter.channelModelList.Count > 0)
             {
                 foreach (var item in GlobalParameter.channelModelList)
                 {
-                    _boxModelist.Add(new ChannelComboBoxModel { Channel = item._channelName, ChannelStatus = true });
+                    _boxModelList.Add(new ChannelComboBoxModel { Channel = item._channelName, ChannelStatus = true });
                 }
             }
-            FefreshChannelComboBox();
+            RefreshChannelComboBox();
         }
-        private void InidynamicControlModel()
+        private void InitDynamicControlModel()
         {
             dynamicControlModel.comboBoxA1 = _comboBoxA1.Text;
             dynamicControlModel.comboBoxA2 = _comboBoxA2.Text;
@@ -85,10 +85,10 @@ namespace bigprogramme.Views
                dynamicControlModel.valueA1, dynamicControlModel.comboBoxA1, dynamicControlModel.comboBoxA2, dynamicControlModel.valueA2));
         }
 
-        private void FefreshChannelComboBox()
+        private void RefreshChannelComboBox()
         {
-            _comboBoxA1.ItemsSource = _boxModelist.Where(a => a.ChannelStatus).ToList();
-            _comboBoxA2.ItemsSource = _boxModelist.Where(a => a.ChannelStatus).ToList();
+            _comboBoxA1.ItemsSource = _boxModelList.Where(a => a.ChannelStatus).ToList();
+            _comboBoxA2.ItemsSource = _boxModelList.Where(a => a.ChannelStatus).ToList();
             // The first two channels are preselected, so Start always has channels to send.
             _comboBoxA1.SelectedIndex = 0;
             _comboBoxA2.SelectedIndex = 1;
@@ -224,7 +224,7 @@ namespace bigprogramme.Views
             {
                 if (Btn_AN.Content.Equals("Start"))
                 {
-                    InidynamicControlModel();
+                    InitDynamicControlModel();
                     tempvalue1 = dynamicControlModel.valueA1;
                     tempvalue2 = dynamicControlModel.valueA2;
                     // Each Start rises first from the lower limit.

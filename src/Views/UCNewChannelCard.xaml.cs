@@ -27,7 +27,7 @@ namespace bigprogramme.Views
 
             uCNewChannelCardModel.ShowWatermarkText = _channel._channelName.ToString();
             uCNewChannelCardModel.Step = Settings.Default.MinStep;
-            uCNewChannelCardModel.Barmaximun = Settings.Default.MaxATT;
+            uCNewChannelCardModel.BarMaximum = Settings.Default.MaxATT;
             uCNewChannelCardModel.Number = _channel._channelATT;
             this.DataContext = uCNewChannelCardModel;
 
@@ -75,11 +75,11 @@ namespace bigprogramme.Views
                     // The channel number is the segment after the first 'l' of the name, e.g.
                     // "channel 3" splits to " 3", which int.Parse reads as 3. A wheel notch is
                     // 120, so each notch moves the value by one, and smaller deltas divide to
-                    // zero. The value is held within 0 and Barmaximun.
+                    // zero. The value is held within 0 and BarMaximum.
                     ChannelModel _channel = new ChannelModel()
                     {
                         _channel = int.Parse(uCNewChannelCardModel.ShowWatermarkText.Split('l')[1].ToString()),
-                        _channelATT = Math.Max(0, Math.Min(uCNewChannelCardModel.Barmaximun, Convert.ToInt16(uCNewChannelCardModel.Number) + e.Delta / 120))
+                        _channelATT = Math.Max(0, Math.Min(uCNewChannelCardModel.BarMaximum, Convert.ToInt16(uCNewChannelCardModel.Number) + e.Delta / 120))
                     };
                     MainWindow._dataServiceHelp.SendValue(_channel);
                 }
@@ -135,15 +135,15 @@ namespace bigprogramme.Views
         {
             try
             {
-                // A value above Barmaximun is replaced by Barmaximun before sending. Setting the
+                // A value above BarMaximum is replaced by BarMaximum before sending. Setting the
                 // text also moves the slider through TextChanged.
-                if (double.Parse(CardText.Text) > uCNewChannelCardModel.Barmaximun)
+                if (double.Parse(CardText.Text) > uCNewChannelCardModel.BarMaximum)
                 {
                     this.Dispatcher.Invoke(() =>
                     {
                         MessageShowSys.MBShow(true, "The scope of transfinite", "Message");
                     });
-                    CardText.Text = uCNewChannelCardModel.Barmaximun.ToString();
+                    CardText.Text = uCNewChannelCardModel.BarMaximum.ToString();
                 }
 
                 ChannelModel _channel = new ChannelModel()

@@ -30,23 +30,23 @@ namespace bigprogramme.Views
         /// <summary>
         /// 设置状态
         /// </summary>
-        private System.Timers.Timer SweepSetValueEnent = new System.Timers.Timer();
+        private System.Timers.Timer SweepSetValueTimer = new System.Timers.Timer();
 
         public UCSweepPanel()
         {
             InitializeComponent();
 
-            SweepSetValueEnent.Enabled = true;
+            SweepSetValueTimer.Enabled = true;
             // Fires every 500 ms on a pool thread for as long as the panel exists.
-            SweepSetValueEnent.Interval = 500;
-            SweepSetValueEnent.Elapsed += new ElapsedEventHandler(SweepSetValueEnent_Elapsed);
+            SweepSetValueTimer.Interval = 500;
+            SweepSetValueTimer.Elapsed += new ElapsedEventHandler(SweepSetValueTimer_Elapsed);
 
             SweepPanelModel sweepPanel = new SweepPanelModel()
             {
                 End = Settings.Default.MaxATT
             };
             this.DataContext = sweepPanel;
-            IinDataDemo();
+            InitChannelComboBox();
 
             UCSweep_TaskContent._RemoveTask += UCSweep_TaskContent_RemoveTask;
         }
@@ -54,7 +54,7 @@ namespace bigprogramme.Views
         /// <summary>
         /// 任务设置状态
         /// </summary>
-        private void SweepSetValueEnent_Elapsed(object sender, ElapsedEventArgs e)
+        private void SweepSetValueTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
 
             try
@@ -96,7 +96,7 @@ namespace bigprogramme.Views
         /// <summary>
         /// 下拉框通道号初始化
         /// </summary>
-        private void IinDataDemo()
+        private void InitChannelComboBox()
         {
             _channelComboBox = new List<ChannelComboBoxModel>();
             // Names follow "channel N" with N running from 1 to the channel count. The parsing in
@@ -109,13 +109,13 @@ namespace bigprogramme.Views
                     Channel = "channel " + i.ToString()
                 });
             }
-            FefreshChannelComboBox();
+            RefreshChannelComboBox();
         }
 
         /// <summary>
         /// 刷新通道下拉框
         /// </summary>
-        private void FefreshChannelComboBox()
+        private void RefreshChannelComboBox()
         {
             // Only free channels are listed, and the first one is preselected.
             _ChannelNo.ItemsSource = _channelComboBox.Where(a => a.ChannelStatus).ToList();
@@ -135,7 +135,7 @@ namespace bigprogramme.Views
                 // Gives the removed task's channel back to the drop-down before the task leaves
                 // the panel.
                 _channelComboBox.Where(a => a.Channel.Equals("channel " + (uCSweep_TaskContent.DataContext as SweepPanelModel).Channel.ToString())).ToList()[0].ChannelStatus = true;
-                FefreshChannelComboBox();
+                RefreshChannelComboBox();
             }
             WrapP.Children.Remove(uCSweep_TaskContent);
         }
@@ -151,7 +151,7 @@ namespace bigprogramme.Views
 
                 // "channel 4" split on the space gives 4. Any field that fails to parse aborts
                 // before the task is added, and only the log records it.
-                SweepPanelModel sweepPANe = new SweepPanelModel()
+                SweepPanelModel sweepPanelModel = new SweepPanelModel()
                 {
                     Channel = int.Parse(_ChannelNo.Text.Split(' ')[1].ToString()),
                     Start = double.Parse(_Start.Text),
@@ -160,12 +160,12 @@ namespace bigprogramme.Views
                     Loops = int.Parse(_Loops.Text),
                     Step = Double.Parse(_Step.Text)
                 };
-                collection.Add(new UCSweep_TaskContent(sweepPANe));
+                collection.Add(new UCSweep_TaskContent(sweepPanelModel));
                 if (_channelComboBox.Count > 0 && _channelComboBox != null)
                 {
                     // Marks the channel as taken so it cannot get a second task.
                     _channelComboBox.Where(a => a.Channel.Equals(_ChannelNo.Text)).ToList()[0].ChannelStatus = false;
-                    FefreshChannelComboBox();
+                    RefreshChannelComboBox();
                 }
             }
             catch (Exception ex)
@@ -222,7 +222,7 @@ namespace bigprogramme.Views
             WrapP.Children.Clear();
             // Every channel is free again once its task is gone.
             _channelComboBox.ForEach(a => a.ChannelStatus = true);
-            FefreshChannelComboBox();
+            RefreshChannelComboBox();
         }
     }
 }

@@ -196,7 +196,7 @@ namespace bigprogramme.Views
                         }
                         // The channel number is the text after 'l' in the header. For example,
                         // "Channel12" splits into "Channe" and "12", giving 12.
-                        ChannelModel channel = new ChannelModel() { _channel = int.Parse((_ucNewCard).HeardName.Content.ToString().Split('l')[1].ToString()), _channelATT = tempValue };
+                        ChannelModel channel = new ChannelModel() { _channel = int.Parse((_ucNewCard).HeaderName.Content.ToString().Split('l')[1].ToString()), _channelATT = tempValue };
                         _channelCollection.Add(channel);
                     }
                 }

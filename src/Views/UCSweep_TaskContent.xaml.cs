@@ -141,12 +141,12 @@ namespace bigprogramme.Views
                         Status = true;
                         break;
                     case "Pause":
-                        Pause_Clack(null, null);
+                        Pause_Click(null, null);
                         Status = false;
                         break;
                     case "Continue":
                         Status = true;
-                        Continue_Clack(null, null);
+                        Continue_Click(null, null);
                         break;
                 }
                 ChangeButtonTag(_name);
@@ -187,14 +187,14 @@ namespace bigprogramme.Views
         /// <summary>
         /// 暂停计时
         /// </summary>
-        public void Pause_Clack(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        public void Pause_Click(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             dispatcherTimer.Stop();
         }
         /// <summary>
         /// 继续计时
         /// </summary>
-        public void Continue_Clack(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        public void Continue_Click(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             // Continue keeps the interval set by the last Run.
             dispatcherTimer.Start();
@@ -202,12 +202,12 @@ namespace bigprogramme.Views
         /// <summary>
         /// 改变对应按钮的标识TAG
         /// </summary>
-        private void ChangeButtonTag(string _nane)
+        private void ChangeButtonTag(string _name)
         {
             // Elapsed runs on a thread-pool thread, so label changes go through the Dispatcher.
             Dispatcher.Invoke(() =>
             {
-                switch (_nane)
+                switch (_name)
                 {
                     case "Run":
                         _opBtn.Content = "Pause";

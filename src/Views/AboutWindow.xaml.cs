@@ -6,9 +6,9 @@ namespace bigprogramme.Views
     /// <summary>
     /// 关于：程序名和版本
     /// </summary>
-    public partial class AbuotWindow : Window
+    public partial class AboutWindow : Window
     {
-        public AbuotWindow()
+        public AboutWindow()
         {
             InitializeComponent();
             AssemblyName assemblyName = Assembly.GetExecutingAssembly().GetName();
