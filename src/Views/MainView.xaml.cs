@@ -42,8 +42,8 @@ namespace bigprogramme.Views
         private UCGraphicsPanel uCGraphicsPanel = new UCGraphicsPanel();
 
         /// <summary>
-        /// This holds the same tiles as WrapPaDataList. AsyncCallback_ searches it to find the tile
-        /// for a channel.
+        /// This holds the same tiles as WrapPaDataList. RefreshCurrentAttenuation searches it to find
+        /// the tile for a channel.
         /// </summary>
         List<UCCurrentAttenuation> CurrentAttenuationList = new List<UCCurrentAttenuation>();
         
@@ -301,7 +301,7 @@ namespace bigprogramme.Views
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void ManWindow_StateChanged(object sender, EventArgs e)
+        private void MainViewWindow_StateChanged(object sender, EventArgs e)
         {
             if (WindowState == WindowState.Normal)
             {
@@ -373,7 +373,7 @@ namespace bigprogramme.Views
                 DragMove();
         }
 
-        private void ManWindow_Loaded(object sender, RoutedEventArgs e)
+        private void MainViewWindow_Loaded(object sender, RoutedEventArgs e)
         {
             // The refresh handler is subscribed and the tiles are built before the first panel
             // appears. The window then fades in from opacity 0 to 1 over 0.5 s.
@@ -387,11 +387,11 @@ namespace bigprogramme.Views
         {
             // refreshEvent is static, so the subscription keeps this window reachable for as long
             // as the event holds it.
-            DataServiceHelp.refreshEvent += AsyncCallback_;
+            DataServiceHelp.refreshEvent += RefreshCurrentAttenuation;
             CurrentAttenuationContent();
         }
 
-        private void AsyncCallback_(List<ChannelModel> _channelList)
+        private void RefreshCurrentAttenuation(List<ChannelModel> _channelList)
         {
             try
             {

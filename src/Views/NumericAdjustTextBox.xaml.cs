@@ -23,7 +23,7 @@ namespace bigprogramme.Views
 
         private void ChangeValue_Click(object sender, RoutedEventArgs e)
         {
-            NumberValue.Text = (sender as Button).Name.Equals("BtnAdd") ? TurnType(NumberValue.Text, true) : TurnType(NumberValue.Text, false);
+            NumberValue.Text = (sender as Button).Name.Equals("BtnAdd") ? AdjustValue(NumberValue.Text, true) : AdjustValue(NumberValue.Text, false);
         }
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace bigprogramme.Views
         /// <param name="str"></param>
         /// <param name="add"></param>
         /// <returns></returns>
-        private string TurnType(string str,bool add)
+        private string AdjustValue(string str,bool add)
         {
             double parsed;
             // The regex accepts forms such as ".5", "-3" and "12.". TryParse then rejects "-", "."

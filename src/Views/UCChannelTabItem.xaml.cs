@@ -168,16 +168,16 @@ namespace bigprogramme.Views
             if (Regex.IsMatch(ChannelNo.Text, "^[0-9]*$") && !String.IsNullOrEmpty(ChannelNo.Text) && int.TryParse(ChannelNo.Text, out int number))
             {
                 string channel = "Channel" + number.ToString();
-                foreach (UIElement UicmCard in ChannelCardWrapPan.Children)
+                foreach (UIElement element in ChannelCardWrapPan.Children)
                 {
-                    if (UicmCard is UCNewChannelCard)
+                    if (element is UCNewChannelCard)
                     {
-                        if ((UicmCard as UCNewChannelCard).HeaderName.Content.ToString().Equals(channel))
+                        if ((element as UCNewChannelCard).HeaderName.Content.ToString().Equals(channel))
                         {
                             // The position relative to the viewer plus the current offset gives
                             // the card's offset within the content, so scrolling to p.Y brings the
                             // card to the top.
-                            Point p = UicmCard.TransformToVisual(_scrollViewer).Transform(new Point(0, _scrollViewer.VerticalOffset));
+                            Point p = element.TransformToVisual(_scrollViewer).Transform(new Point(0, _scrollViewer.VerticalOffset));
                             _scrollViewer.ScrollToVerticalOffset(p.Y);
                             // Only one card is highlighted at a time, so the previous one is reset
                             // first.
@@ -185,8 +185,8 @@ namespace bigprogramme.Views
                             {
                                 uCNewChannelTemp.uCNewChannelCardModel.foreground = false;   //将上一次选中的通道的变为原来的颜色
                             }
-                            uCNewChannelTemp = UicmCard as UCNewChannelCard;
-                            (UicmCard as UCNewChannelCard).uCNewChannelCardModel.foreground = true;      //标记本次选中的通道
+                            uCNewChannelTemp = element as UCNewChannelCard;
+                            (element as UCNewChannelCard).uCNewChannelCardModel.foreground = true;      //标记本次选中的通道
 
                         }
 

@@ -27,7 +27,7 @@ namespace bigprogramme.Views
         /// A System.Timers.Timer raises Elapsed on a thread-pool thread, so every UI change below
         /// goes through the Dispatcher.
         /// </summary>
-        Timer dispatcherTimer = new Timer();
+        Timer timer = new Timer();
         CarDataModel carDataModel = new CarDataModel();
         public List<ChannelComboBoxModel> _boxModelList = new List<ChannelComboBoxModel>();
 
@@ -50,7 +50,7 @@ namespace bigprogramme.Views
             UCDynamicControl_Loaded(null, null);
             InitDynamicControlModel();
             DataContext = carDataModel;
-            dispatcherTimer.Elapsed += DispatcherTimer_Elapsed;
+            timer.Elapsed += Timer_Elapsed;
             CarSpeed.Maximum = Properties.Settings.Default.MaxATT;
 
         }
@@ -93,7 +93,7 @@ namespace bigprogramme.Views
             _comboBoxA1.SelectedIndex = 0;
             _comboBoxA2.SelectedIndex = 1;
         }
-        public void linestart(List<ChannelModel> channels)
+        public void AddChartValues(List<ChannelModel> channels)
         {
             if (dynamicControlModel.comboBoxA1 != null)
             {
@@ -103,18 +103,18 @@ namespace bigprogramme.Views
                     {
                         Application.Current.Dispatcher.Invoke(() =>
                         {
-                            channelA.Values.Add(item._channelATT);
+                            columnChannelA.Values.Add(item._channelATT);
                             // The column series keeps only the newest value.
-                            if (channelA.Values.Count > 1)
+                            if (columnChannelA.Values.Count > 1)
                             {
-                                channelA.Values.RemoveAt(0);
+                                columnChannelA.Values.RemoveAt(0);
                             }
-                            _channelA.Values.Add(item._channelATT);
+                            lineChannelA.Values.Add(item._channelATT);
                             // Removing once the count reaches 40 caps the line series at 39
                             // points.
-                            if (_channelA.Values.Count >= 40)
+                            if (lineChannelA.Values.Count >= 40)
                             {
-                                _channelA.Values.RemoveAt(0);
+                                lineChannelA.Values.RemoveAt(0);
                             }
                         });
                     }
@@ -123,16 +123,16 @@ namespace bigprogramme.Views
 
                         Application.Current.Dispatcher.Invoke(() =>
                         {
-                            channelB.Values.Add(item._channelATT);
+                            columnChannelB.Values.Add(item._channelATT);
 
-                            if (channelB.Values.Count > 1)
+                            if (columnChannelB.Values.Count > 1)
                             {
-                                channelB.Values.RemoveAt(0);
+                                columnChannelB.Values.RemoveAt(0);
                             }
-                            _channelB.Values.Add(item._channelATT);
-                            if (_channelB.Values.Count >= 40)
+                            lineChannelB.Values.Add(item._channelATT);
+                            if (lineChannelB.Values.Count >= 40)
                             {
-                                _channelB.Values.RemoveAt(0);
+                                lineChannelB.Values.RemoveAt(0);
                             }
                         });
                     }
@@ -142,7 +142,7 @@ namespace bigprogramme.Views
 
         }
 
-        private void DispatcherTimer_Elapsed(object sender, ElapsedEventArgs e)
+        private void Timer_Elapsed(object sender, ElapsedEventArgs e)
         {
             // Runs while the count is at or below Reverse. For example, Reverse = 1 gives one full
             // up-and-down pass, and the next tick stops the timer.
@@ -206,14 +206,14 @@ namespace bigprogramme.Views
                     _channel = tem2
                 });
                 MainWindow._dataServiceHelp.SendValue(channelList);
-                linestart(channelList);
+                AddChartValues(channelList);
             }
             else
             {
-                dispatcherTimer.Stop();
+                timer.Stop();
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    Btn_AN.Content = "Start";
+                    BtnStart.Content = "Start";
                 });
                 _loopsCount = 1;
             }
@@ -222,7 +222,7 @@ namespace bigprogramme.Views
         {
             try
             {
-                if (Btn_AN.Content.Equals("Start"))
+                if (BtnStart.Content.Equals("Start"))
                 {
                     InitDynamicControlModel();
                     tempvalue1 = dynamicControlModel.valueA1;
@@ -231,14 +231,14 @@ namespace bigprogramme.Views
                     carDataModel.Return = true;
                     _loopsCount = 1;
                     // Interval is in milliseconds.
-                    dispatcherTimer.Interval = dynamicControlModel.Interval;
-                    dispatcherTimer.Start();
-                    Btn_AN.Content = "stop";
+                    timer.Interval = dynamicControlModel.Interval;
+                    timer.Start();
+                    BtnStart.Content = "stop";
                 }
                 else
                 {
-                    dispatcherTimer.Stop();
-                    Btn_AN.Content = "Start";
+                    timer.Stop();
+                    BtnStart.Content = "Start";
                 }
             }
 

@@ -52,14 +52,14 @@ namespace bigprogramme.Views
         {
             // The send runs on a pool thread, so a failure message is raised from there and not
             // from this handler. The boxes are filled once the device has answered.
-            await Task.Run(() => { SendValue_Click();});
+            await Task.Run(() => { ReadIp();});
             MAC.Text = iPConfigureModel.mac;
             IP.Text = iPConfigureModel.ip;
             NETMASK.Text = iPConfigureModel.netmask;
             GATEWAY.Text = iPConfigureModel.gateway;                 
         }
 
-        private void SendValue_Click()
+        private void ReadIp()
         {
            var result= MainWindow._dataServiceHelp.SendValue(READIP);
             if (!result.Status)

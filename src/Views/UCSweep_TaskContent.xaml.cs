@@ -30,7 +30,7 @@ namespace bigprogramme.Views
         /// <summary>
         /// 步进设置的时间
         /// </summary>
-        System.Timers.Timer dispatcherTimer = new System.Timers.Timer();
+        System.Timers.Timer timer = new System.Timers.Timer();
         /// <summary>
         /// 轮寻状态
         /// </summary>
@@ -48,9 +48,9 @@ namespace bigprogramme.Views
         /// </summary>
         public SweepPanelModel sweepPanelModel;
         /// <summary>
-        /// 单个通道的衰减值
+        /// 自 Start 起的步数
         /// </summary>
-        private double channelATT = 0;
+        private double stepCount = 0;
 
         public delegate void RemoveTaskEventHandler(UCSweep_TaskContent uCSweep_Task);
 
@@ -63,36 +63,36 @@ namespace bigprogramme.Views
         public UCSweep_TaskContent(SweepPanelModel _sweepPanelModel)
         {
             InitializeComponent();
-            dispatcherTimer.Elapsed += DispatcherTimer_Tick;
+            timer.Elapsed += Timer_Elapsed;
             sweepPanelModel = _sweepPanelModel;
             DataContext = _sweepPanelModel;
         }
         /// <summary>
         /// 设置执行事件
         /// </summary>
-        private void DispatcherTimer_Tick(object sender, EventArgs e)
+        private void Timer_Elapsed(object sender, EventArgs e)
         {
             try
             {
                 if (index <= sweepPanelModel.Loops)
                 {
-                    // The value is taken before channelATT moves, so the first tick gives Start.
+                    // The value is taken before stepCount moves, so the first tick gives Start.
                     // With Start 0, Step 0.5 and End 2, a loop gives 0, 0.5, 1, 1.5, 2, 1.5, 1,
                     // 0.5, 0.
-                    double result = sweepPanelModel.Start + channelATT * sweepPanelModel.Step;
+                    double result = sweepPanelModel.Start + stepCount * sweepPanelModel.Step;
                     ATTValue = result;
                     if (TURN)
                     {
-                        channelATT++;
+                        stepCount++;
                         if (result >= sweepPanelModel.End)
                         {
                             TURN = false;
-                            channelATT -= 2;
+                            stepCount -= 2;
                         }
                     }
                     else
                     {
-                        channelATT--;
+                        stepCount--;
                         // A loop counts only once the value is back to Start or below. Because
                         // index starts at 1, Loops loops run, and a Loops of 0 or less stops on the
                         // first tick.
@@ -100,17 +100,17 @@ namespace bigprogramme.Views
                         {
                             index++;
                             TURN = true;
-                            channelATT += 2;
+                            stepCount += 2;
                         }
                     }
                 }
                 else
                 {
                     // Resetting here and on Stop makes the next Run start from Start on loop 1.
-                    dispatcherTimer.Stop();
+                    timer.Stop();
                     ChangeButtonTag("Stop");
                     index = 1;
-                    channelATT = 0;
+                    stepCount = 0;
                     TURN = true;
                     Status = false;
                 }
@@ -165,9 +165,9 @@ namespace bigprogramme.Views
                     _RemoveTask?.Invoke(this);
                     break;
                 case "Stop":
-                    dispatcherTimer.Stop();
+                    timer.Stop();
                     index = 1;
-                    channelATT = 0;
+                    stepCount = 0;
                     TURN = true;
                     break;
             }
@@ -181,15 +181,15 @@ namespace bigprogramme.Views
         {
             // The interval is read again on each Run, in milliseconds. It must be above zero, or
             // Timer throws, and the caller's catch logs it.
-            dispatcherTimer.Interval = sweepPanelModel.Interval;
-            dispatcherTimer.Start();
+            timer.Interval = sweepPanelModel.Interval;
+            timer.Start();
         }
         /// <summary>
         /// 暂停计时
         /// </summary>
         public void Pause_Click(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            dispatcherTimer.Stop();
+            timer.Stop();
         }
         /// <summary>
         /// 继续计时
@@ -197,7 +197,7 @@ namespace bigprogramme.Views
         public void Continue_Click(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             // Continue keeps the interval set by the last Run.
-            dispatcherTimer.Start();
+            timer.Start();
         }
         /// <summary>
         /// 改变对应按钮的标识TAG

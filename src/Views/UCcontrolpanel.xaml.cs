@@ -160,14 +160,14 @@ namespace bigprogramme.Views
             // empty text sends nothing.
             if (double.TryParse(_NumericAdjustTextBox.NumberValue.Text, out double value))
             {
-                SendAllValue_Click(value, "");
+                SendAllValue(value, "");
             }
         }
         /// <summary>
         /// 发送通道值自定义方法
         /// </summary>
         /// <param name="value"></param>
-        private void SendAllValue_Click(double value, string StepValue = "")
+        private void SendAllValue(double value, string StepValue = "")
         {
             // Only the cards of the currently selected tab are considered.
             List<UCNewChannelCard> UCNewChannelList = CommonHelp.ForeachControls(((Tab.SelectedItem as TabItem).Content as UCChannelTabItem).ChannelCardWrapPan);
@@ -249,7 +249,7 @@ namespace bigprogramme.Views
         {
             if (double.TryParse(SetValue.NumberValue.Text, out double value))
             {
-                SendAllValue_Click(value, (sender as Button).Name.ToString());
+                SendAllValue(value, (sender as Button).Name.ToString());
             }
         }
         //保存默认通道值
