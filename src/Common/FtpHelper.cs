@@ -48,17 +48,16 @@ namespace bigprogramme.Common
                 reqFTP.UsePassive = false;
                 reqFTP.KeepAlive = false;
                 ftpResponse = (FtpWebResponse)reqFTP.GetResponse(); ftpStream = ftpResponse.GetResponseStream();
-                long cl = ftpResponse.ContentLength;
-                int bufferSize = BufferSize; int readCount;
+                int readCount;
 
-                byte[] buffer = new byte[bufferSize];
-                readCount = ftpStream.Read(buffer, 0, bufferSize);
+                byte[] buffer = new byte[BufferSize];
+                readCount = ftpStream.Read(buffer, 0, BufferSize);
                 while (readCount > 0)
                 {
                     // Each chunk is decoded on its own; ASCII is one byte per character, so a
                     // split between reads loses nothing.
                     filecontent += Encoding.ASCII.GetString(buffer, 0, readCount);
-                    readCount = ftpStream.Read(buffer, 0, bufferSize);
+                    readCount = ftpStream.Read(buffer, 0, BufferSize);
                 }
                 ftpResponse.Close();
                 filecontent = filecontent.Replace("\0", "");

@@ -132,7 +132,7 @@ namespace bigprogramme.Common
                         Properties.Settings.Default.MinStep = (float)(1.0 / Math.Pow(2.0, multiple));
                         // Example: exponent 1 and a maximum of 180 give a step of 0.5 and a MaxATT
                         // of 90.
-                        Properties.Settings.Default.MaxATT = maxATT * (Properties.Settings.Default.MinStep);// 最大衰减量
+                        Properties.Settings.Default.MaxATT = maxATT * Properties.Settings.Default.MinStep;// 最大衰减量
                         Properties.Settings.Default.Save();
                         GlobalParameter.ChannelCount = channel;
                         List<ChannelModel> _dataList = new List<ChannelModel>() { };

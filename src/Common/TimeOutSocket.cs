@@ -38,10 +38,8 @@ namespace bigprogramme.Common
             // would end the wait at once.
             TimeoutObject.Reset();
             socketexception = null;
-            string serverip = ip;
-            int serverport = port;
             tcpclient = new System.Net.Sockets.TcpClient();
-            tcpclient.BeginConnect(serverip, serverport,
+            tcpclient.BeginConnect(ip, port,
                 new AsyncCallback(CallBackMethod), tcpclient);
 
             if (TimeoutObject.WaitOne(timeoutMSec, false))
@@ -287,7 +285,7 @@ namespace bigprogramme.Common
             }
             catch(Exception ex)
             {
-                Log4NetHelper.Logger.Info(ex.Message.ToString());
+                Log4NetHelper.Logger.Info(ex.Message);
             }
             return ip;
         }

@@ -78,7 +78,6 @@ namespace bigprogramme.Common
             GlobalParameter.iPAddress = System.Net.IPAddress.Parse(xmlOperationModel.ElementIPAddress);
             GlobalParameter.PORT = int.Parse(xmlOperationModel.ElementPort);
             GlobalParameter.UnForgetCheckBox = bool.Parse(xmlOperationModel.ElementCheBox);
-            new GlobalParameter().UnforgetCheckBox = bool.Parse(xmlOperationModel.ElementCheBox);
         }
         public static void XmlDocumentReadUpDataXmlInformation()
         {

@@ -410,7 +410,7 @@ namespace bigprogramme.Views
                             if (Ucelement != null)
                             {
                                 CurrentAttenuationModel _currentAttenuationModel = Ucelement.DataContext as CurrentAttenuationModel;
-                                _currentAttenuationModel.LabName = string.Format("{0}", item._channelName);
+                                _currentAttenuationModel.LabName = item._channelName;
                                 _currentAttenuationModel.TextValue = item._channelATT;
                             }
                         }));
@@ -432,7 +432,7 @@ namespace bigprogramme.Views
             {
                 UCCurrentAttenuation mycontrol = new UCCurrentAttenuation(new CurrentAttenuationModel
                 {
-                    LabName = string.Format("{0}", item._channelName),
+                    LabName = item._channelName,
                     TextValue = item._channelATT,
                     Tag_c = item._channelName
                 });

@@ -28,7 +28,7 @@ namespace bigprogramme.Views
             // Starts just below the bottom edge so the slide-in begins off screen.
             Top = SystemParameters.PrimaryScreenHeight;
 
-            SolidColorBrush brush = status ? new SolidColorBrush(System.Windows.Media.Color.FromRgb(255, 255, 255)) 
+            SolidColorBrush brush = status ? new SolidColorBrush(Colors.White) 
                 : new SolidColorBrush(System.Windows.Media.Color.FromRgb(248, 231, 28));
 
             MsgTb.Text = msg;

@@ -74,7 +74,7 @@ namespace bigprogramme.Views
                 }
             }
             // The static event keeps a reference to this tab until UCcontrolpanel deletes the tab.
-            DataServiceHelp.refreshEvent += new DataServiceHelp.RefreshEventHandler(RefreshCard);
+            DataServiceHelp.refreshEvent += RefreshCard;
         }
 
         //操作下拉菜单
@@ -92,7 +92,7 @@ namespace bigprogramme.Views
             {
                 // Takes the first channel whose name equals the checkbox text. If no channel
                 // matches, [0] throws.
-                ChannelCardWrapPan.Children.Add(new UCNewChannelCard(GlobalParameter.channelModelList.Where<ChannelModel>(a => a._channelName.Equals((sender as CheckBox).Content)).ToList()[0]));
+                ChannelCardWrapPan.Children.Add(new UCNewChannelCard(GlobalParameter.channelModelList.Where(a => a._channelName.Equals((sender as CheckBox).Content)).ToList()[0]));
             }));
         }
 
@@ -106,11 +106,11 @@ namespace bigprogramme.Views
             // ForeachControls returns a separate list, so removing cards from Children inside this
             // loop does not disturb the iteration. Every card whose watermark text matches is
             // removed.
-            foreach (UserControl channelCardItem in CommonHelp.ForeachControls(ChannelCardWrapPan))
+            foreach (UCNewChannelCard channelCardItem in CommonHelp.ForeachControls(ChannelCardWrapPan))
             {
-                if (((channelCardItem as UCNewChannelCard).DataContext as UCNewChannelCardModel).ShowWatermarkText.Equals((sender as CheckBox).Content))
+                if ((channelCardItem.DataContext as UCNewChannelCardModel).ShowWatermarkText.Equals((sender as CheckBox).Content))
                 {
-                    ChannelCardWrapPan.Children.Remove(channelCardItem as UCNewChannelCard);
+                    ChannelCardWrapPan.Children.Remove(channelCardItem);
                 }
             }
         }
@@ -120,7 +120,6 @@ namespace bigprogramme.Views
         {
             // The event may be raised off the UI thread, so the update is marshalled through
             // Dispatcher.Invoke. Cards with no matching channel keep their value.
-            List<ChannelModel> channelModels = _channelList;
             //刷新显示值
             Dispatcher.Invoke(() =>
             {
@@ -130,13 +129,13 @@ namespace bigprogramme.Views
                     {
                         foreach (UCNewChannelCard UserControlChannelCard in CommonHelp.ForeachControls(ChannelCardWrapPan))
                         {
-                            if (channelModels.Where(a => a._channelName.Equals((UserControlChannelCard as UCNewChannelCard).uCNewChannelCardModel.ShowWatermarkText)).ToList().Count > 0)
+                            if (_channelList.Where(a => a._channelName.Equals(UserControlChannelCard.uCNewChannelCardModel.ShowWatermarkText)).ToList().Count > 0)
                             {
                                 // Number is only assigned when it differs, so unchanged channels
                                 // are not rewritten.
-                                if ((UserControlChannelCard as UCNewChannelCard).uCNewChannelCardModel.Number != channelModels.Where(a => a._channelName.Equals((UserControlChannelCard as UCNewChannelCard).uCNewChannelCardModel.ShowWatermarkText)).ToList()[0]._channelATT)
+                                if (UserControlChannelCard.uCNewChannelCardModel.Number != _channelList.Where(a => a._channelName.Equals(UserControlChannelCard.uCNewChannelCardModel.ShowWatermarkText)).ToList()[0]._channelATT)
                                 {
-                                    (UserControlChannelCard as UCNewChannelCard).uCNewChannelCardModel.Number = channelModels.Where(a => a._channelName.Equals((UserControlChannelCard as UCNewChannelCard).uCNewChannelCardModel.ShowWatermarkText)).ToList()[0]._channelATT;
+                                    UserControlChannelCard.uCNewChannelCardModel.Number = _channelList.Where(a => a._channelName.Equals(UserControlChannelCard.uCNewChannelCardModel.ShowWatermarkText)).ToList()[0]._channelATT;
                                 }
                             }
                         }

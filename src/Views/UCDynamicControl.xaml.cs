@@ -80,9 +80,8 @@ namespace bigprogramme.Views
             dynamicControlModel.Interval = int.Parse(_Interval.Text);
             // For example, 0, Channel1, Channel2 and 30 give "0<<Channel1,Channel2>>30".
             carDataModel.title = string.Format(
-           string.Format(
                "{0}<<{1},{2}>>{3}\r\n",
-               dynamicControlModel.valueA1, dynamicControlModel.comboBoxA1, dynamicControlModel.comboBoxA2, dynamicControlModel.valueA2));
+               dynamicControlModel.valueA1, dynamicControlModel.comboBoxA1, dynamicControlModel.comboBoxA2, dynamicControlModel.valueA2);
         }
 
         private void RefreshChannelComboBox()
@@ -146,7 +145,7 @@ namespace bigprogramme.Views
         {
             // Runs while the count is at or below Reverse. For example, Reverse = 1 gives one full
             // up-and-down pass, and the next tick stops the timer.
-            if ((_loopsCount) <= dynamicControlModel.Reverse)
+            if (_loopsCount <= dynamicControlModel.Reverse)
             {
                 if (carDataModel.Return)
                 {
@@ -184,26 +183,23 @@ namespace bigprogramme.Views
                     CarSpeed.Turn = carDataModel.Return;
                     CarSpeed.Value = tempvalue1;
                     CarSpeed.HjContent = string.Format(
-                        string.Format(
                  "{0}<<{1},{2}>>{3}\r\n",
-                 tempvalue1, dynamicControlModel.comboBoxA1, dynamicControlModel.comboBoxA2, tempvalue2));
+                 tempvalue1, dynamicControlModel.comboBoxA1, dynamicControlModel.comboBoxA2, tempvalue2);
                 });
                 List<ChannelModel> channelList = new List<ChannelModel>();
                 // Takes the text after the first 'l' in the name as the channel number, so
                 // "Channel3" gives 3. A name without an 'l' throws.
-                int tem1 = int.Parse((dynamicControlModel.comboBoxA1.Split('l'))[1]);
-                int tem2 = int.Parse((dynamicControlModel.comboBoxA2.Split('l'))[1]);
                 channelList.Add(new ChannelModel
                 {
                     _channelName = dynamicControlModel.comboBoxA1,
                     _channelATT = tempvalue1,
-                    _channel = tem1
+                    _channel = int.Parse(dynamicControlModel.comboBoxA1.Split('l')[1])
                 });
                 channelList.Add(new ChannelModel
                 {
                     _channelName = dynamicControlModel.comboBoxA2,
                     _channelATT = tempvalue2,
-                    _channel = tem2
+                    _channel = int.Parse(dynamicControlModel.comboBoxA2.Split('l')[1])
                 });
                 MainWindow._dataServiceHelp.SendValue(channelList);
                 AddChartValues(channelList);

@@ -71,7 +71,7 @@ namespace bigprogramme.Views
         private void SubmitStatus_Click(object sender, RoutedEventArgs e)
         {
             // Wired to both Checked and Unchecked, so SubmitEnabled follows the toggle either way.
-            iPConfigureModel.SubmitEnabled = (bool)this.Chebox.IsChecked ? true : false;
+            iPConfigureModel.SubmitEnabled = (bool)Chebox.IsChecked;
         }
 
         private void Submit_Click(object sender, RoutedEventArgs e)

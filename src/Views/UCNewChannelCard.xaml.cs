@@ -3,7 +3,6 @@ using bigprogramme.Properties;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using HjUIElementControlsLibrary.Controls;
 
@@ -25,7 +24,7 @@ namespace bigprogramme.Views
         {
             this.InitializeComponent();
 
-            uCNewChannelCardModel.ShowWatermarkText = _channel._channelName.ToString();
+            uCNewChannelCardModel.ShowWatermarkText = _channel._channelName;
             uCNewChannelCardModel.Step = Settings.Default.MinStep;
             uCNewChannelCardModel.BarMaximum = Settings.Default.MaxATT;
             uCNewChannelCardModel.Number = _channel._channelATT;
@@ -34,8 +33,7 @@ namespace bigprogramme.Views
         }
         private void Border_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            Int32 count = e.ClickCount;
-            switch (count)
+            switch (e.ClickCount)
             {
                 case 1:
                     break;
@@ -78,8 +76,8 @@ namespace bigprogramme.Views
                     // zero. The value is held within 0 and BarMaximum.
                     ChannelModel _channel = new ChannelModel()
                     {
-                        _channel = int.Parse(uCNewChannelCardModel.ShowWatermarkText.Split('l')[1].ToString()),
-                        _channelATT = Math.Max(0, Math.Min(uCNewChannelCardModel.BarMaximum, Convert.ToInt16(uCNewChannelCardModel.Number) + e.Delta / 120))
+                        _channel = int.Parse(uCNewChannelCardModel.ShowWatermarkText.Split('l')[1]),
+                        _channelATT = Math.Max(0, Math.Min(uCNewChannelCardModel.BarMaximum, Convert.ToInt16(uCNewChannelCardModel.Number) + e.Delta / Mouse.MouseWheelDeltaForOneLine))
                     };
                     MainWindow._dataServiceHelp.SendValue(_channel);
                 }
@@ -149,7 +147,7 @@ namespace bigprogramme.Views
                 ChannelModel _channel = new ChannelModel()
                 {
                     
-                    _channel = int.Parse(uCNewChannelCardModel.ShowWatermarkText.Split('l')[1].ToString()),
+                    _channel = int.Parse(uCNewChannelCardModel.ShowWatermarkText.Split('l')[1]),
                     _channelATT = double.Parse(CardText.Text)
                 };
                 MainWindow._dataServiceHelp.SendValue(_channel);
@@ -188,7 +186,7 @@ namespace bigprogramme.Views
                 // a message on every change.
                 if (!string.IsNullOrEmpty((sender as TextBox).Text))
                 {
-                    ((RangeBase)sliderNumber).Value = double.Parse((sender as TextBox).Text);
+                    sliderNumber.Value = double.Parse((sender as TextBox).Text);
                 }
             }
             catch (Exception ex)
@@ -211,8 +209,8 @@ namespace bigprogramme.Views
             {
                 ChannelModel _channel = new ChannelModel()
                 {
-                    _channel = int.Parse(uCNewChannelCardModel.ShowWatermarkText.Split('l')[1].ToString()),
-                    _channelATT =((RangeBase)sliderNumber).Value
+                    _channel = int.Parse(uCNewChannelCardModel.ShowWatermarkText.Split('l')[1]),
+                    _channelATT =sliderNumber.Value
                 };
                 MainWindow._dataServiceHelp.SendValue(_channel);
             }

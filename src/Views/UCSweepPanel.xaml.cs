@@ -39,7 +39,7 @@ namespace bigprogramme.Views
             SweepSetValueTimer.Enabled = true;
             // Fires every 500 ms on a pool thread for as long as the panel exists.
             SweepSetValueTimer.Interval = 500;
-            SweepSetValueTimer.Elapsed += new ElapsedEventHandler(SweepSetValueTimer_Elapsed);
+            SweepSetValueTimer.Elapsed += SweepSetValueTimer_Elapsed;
 
             SweepPanelModel sweepPanel = new SweepPanelModel()
             {
@@ -74,7 +74,7 @@ namespace bigprogramme.Views
                             ChannelModel _channel = new ChannelModel()
                             {
                                 _channel = statusList[i].sweepPanelModel.Channel,
-                                _channelATT = (statusList[i]).ATTValue
+                                _channelATT = statusList[i].ATTValue
                             };
                             channelModelList.Add(_channel);
                         }
@@ -147,20 +147,18 @@ namespace bigprogramme.Views
         {
             try
             {
-                UIElementCollection collection = WrapP.Children;
-
                 // "channel 4" split on the space gives 4. Any field that fails to parse aborts
                 // before the task is added, and only the log records it.
                 SweepPanelModel sweepPanelModel = new SweepPanelModel()
                 {
-                    Channel = int.Parse(_ChannelNo.Text.Split(' ')[1].ToString()),
+                    Channel = int.Parse(_ChannelNo.Text.Split(' ')[1]),
                     Start = double.Parse(_Start.Text),
                     End = double.Parse(_End.Text),
                     Interval = int.Parse(_Interval.Text),
                     Loops = int.Parse(_Loops.Text),
                     Step = Double.Parse(_Step.Text)
                 };
-                collection.Add(new UCSweep_TaskContent(sweepPanelModel));
+                WrapP.Children.Add(new UCSweep_TaskContent(sweepPanelModel));
                 if (_channelComboBox.Count > 0 && _channelComboBox != null)
                 {
                     // Marks the channel as taken so it cannot get a second task.

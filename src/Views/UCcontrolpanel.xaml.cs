@@ -196,7 +196,7 @@ namespace bigprogramme.Views
                         }
                         // The channel number is the text after 'l' in the header. For example,
                         // "Channel12" splits into "Channe" and "12", giving 12.
-                        ChannelModel channel = new ChannelModel() { _channel = int.Parse((_ucNewCard).HeaderName.Content.ToString().Split('l')[1].ToString()), _channelATT = tempValue };
+                        ChannelModel channel = new ChannelModel() { _channel = int.Parse(_ucNewCard.HeaderName.Content.ToString().Split('l')[1]), _channelATT = tempValue };
                         _channelCollection.Add(channel);
                     }
                 }
@@ -249,7 +249,7 @@ namespace bigprogramme.Views
         {
             if (double.TryParse(SetValue.NumberValue.Text, out double value))
             {
-                SendAllValue(value, (sender as Button).Name.ToString());
+                SendAllValue(value, (sender as Button).Name);
             }
         }
         //保存默认通道值
