@@ -59,11 +59,11 @@ namespace bigprogramme
                 };
                 if (GlobalParameter.UnForgetCheckBox)
                 {
-                    XmlOperationHelp.XmlDocumentUpDataXmlInformation(xmlOperationModel);
+                    XmlOperationHelp.XmlDocumentUpdateXmlInformation(xmlOperationModel);
                 }
                 else
                 {
-                    XmlOperationHelp.XmlDocumentUpDataXmlCheBox(xmlOperationModel);
+                    XmlOperationHelp.XmlDocumentUpdateXmlCheBox(xmlOperationModel);
                 }
                 IniDeviceinfo.LoadingInformation(GlobalParameter.ConnectionType);
                 new MainView().Show();

@@ -79,7 +79,7 @@ namespace bigprogramme.Common
             GlobalParameter.PORT = int.Parse(xmlOperationModel.ElementPort);
             GlobalParameter.UnForgetCheckBox = bool.Parse(xmlOperationModel.ElementCheBox);
         }
-        public static void XmlDocumentReadUpDataXmlInformation()
+        public static void XmlDocumentReadUpdateXmlInformation()
         {
             XmlDocument xmlDocument = new XmlDocument();
             xmlDocument.XmlResolver = null;
@@ -92,7 +92,7 @@ namespace bigprogramme.Common
             xmlDocument.Save(xmlPath);
         }
         /*更新XML表格*/
-        public static void XmlDocumentUpDataXmlInformation(XmlOperationModel xmlOperation)
+        public static void XmlDocumentUpdateXmlInformation(XmlOperationModel xmlOperation)
         {
             XmlDocument xmlDocument = new XmlDocument();
             xmlDocument.XmlResolver = null;
@@ -106,7 +106,7 @@ namespace bigprogramme.Common
             xmlDocument.Save(xmlPath);
         }
         /*更新XmlDocument记录*/
-        public static void XmlDocumentUpDataXmlCheBox(XmlOperationModel xmlOperation)
+        public static void XmlDocumentUpdateXmlCheBox(XmlOperationModel xmlOperation)
         {
             XmlDocument xmlDocument = new XmlDocument();
             xmlDocument.XmlResolver = null;

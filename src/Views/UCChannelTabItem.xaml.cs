@@ -332,7 +332,7 @@ namespace bigprogramme.Views
             op.IsExpanded = false;
         }
 
-        private void OpenLocking_Click(object sender, RoutedEventArgs e)
+        private void Unlocking_Click(object sender, RoutedEventArgs e)
         {
             LockStatus(false);
         }

@@ -24,13 +24,13 @@ namespace bigprogramme.Tests
             Assert.Equal(5000, GlobalParameter.PORT);
             Assert.True(GlobalParameter.UnForgetCheckBox);
 
-            XmlOperationHelp.XmlDocumentUpDataXmlInformation(new XmlOperationModel() { ElementIPAddress = "127.0.0.2", ElementPort = "5001", ElementCheBox = "True" });
+            XmlOperationHelp.XmlDocumentUpdateXmlInformation(new XmlOperationModel() { ElementIPAddress = "127.0.0.2", ElementPort = "5001", ElementCheBox = "True" });
             XmlOperationHelp.XmlDocumentReadXmlInformation();
             Assert.Equal("127.0.0.2", GlobalParameter.iPAddress.ToString());
             Assert.Equal(5001, GlobalParameter.PORT);
 
             // Not remembered: only the check box changes, the address and port stay.
-            XmlOperationHelp.XmlDocumentUpDataXmlCheBox(new XmlOperationModel() { ElementIPAddress = "127.0.0.3", ElementPort = "5002", ElementCheBox = "False" });
+            XmlOperationHelp.XmlDocumentUpdateXmlCheBox(new XmlOperationModel() { ElementIPAddress = "127.0.0.3", ElementPort = "5002", ElementCheBox = "False" });
             XmlOperationHelp.XmlDocumentReadXmlInformation();
             Assert.Equal("127.0.0.2", GlobalParameter.iPAddress.ToString());
             Assert.Equal(5001, GlobalParameter.PORT);
