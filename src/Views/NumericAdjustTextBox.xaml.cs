@@ -23,7 +23,7 @@ namespace bigprogramme.Views
 
         private void ChangeValue_Click(object sender, RoutedEventArgs e)
         {
-            NumberValue.Text = (sender as Button).Name.Equals("BtnAdd") ? AdjustValue(NumberValue.Text, true) : AdjustValue(NumberValue.Text, false);
+            NumberValue.Text = AdjustValue(NumberValue.Text, (sender as Button).Name.Equals("BtnAdd"));
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ using Xunit;
 namespace bigprogramme.Tests
 {
     /// <summary>
-    /// The device jobs, against the attenuator stand-in started in-process on a free port
+    /// Talking to the attenuator, through its stand-in started in-process on a free port
     /// (4 channels, 180 steps, exponent 1), connected and loaded as the connection window does.
     /// </summary>
     public class DeviceTests : IDisposable
