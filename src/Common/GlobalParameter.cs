@@ -30,8 +30,6 @@ namespace bigprogramme.Common
         public static bool UnForgetCheckBox { get; set; }
         public static int ConnectionType { get; set; }//连接方式
 
-        public bool UnforgetCheckBox { get; set; }
-
         /// <summary>
         /// Reads and writes the shared static flag, so every instance reports the same status, but
         /// only changes made through this setter notify.
